@@ -1,0 +1,59 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// The toggle's "on" state means the setting is off, so each value is inverted both when read and
+/// when written.
+/// </summary>
+public class AudioToggle : ToggleButton
+{
+	public Toggles ToggleType;
+
+	public enum Toggles
+	{
+		Music,
+		Sounds,
+		Vibro
+	}
+	/// <summary>
+	/// Reloads from GameSettings every time it is shown, so changes made elsewhere appear.
+	/// </summary>
+	void OnEnable()
+	{
+		SetValues ();
+	}
+
+	void SetValues()
+	{
+		bool param = false;
+		switch (ToggleType)
+		{
+		case AudioToggle.Toggles.Music:
+			param = !GameSettings.IsMusicEnabled();
+			break;
+		case AudioToggle.Toggles.Sounds:
+			param = !GameSettings.IsSoundsEnabled();
+			break;
+		case AudioToggle.Toggles.Vibro:
+			param = !GameSettings.IsVibroEnabled();
+			break;
+		}
+		SetToggle (param);
+	}
+
+	protected override void OnValueChanged (bool param)
+	{
+		switch (ToggleType)
+		{
+		case AudioToggle.Toggles.Music:
+			GameSettings.EnableMusic(!param);
+			break;
+		case AudioToggle.Toggles.Sounds:
+			GameSettings.EnableSounds(!param);
+			break;
+		case AudioToggle.Toggles.Vibro:
+			GameSettings.EnableVibro(!param);
+			break;
+		}
+	}
+}

@@ -1,0 +1,32 @@
+namespace ChartboostSDK
+{
+	public enum CBClickError
+	{
+		/// <summary>
+		/// Explicit values keep these enums matching numeric codes.
+		/// </summary>
+		UriInvalid = 0,
+		UriUnrecognized = 1,
+		AgeGateFailure = 2,
+		Internal = 3
+	}
+	
+	public enum CBLevelType
+	{
+		/// <summary>
+		/// Numbering starts at 1, so 0 is not a valid level type.
+		/// </summary>
+		HIGHEST_LEVEL_REACHED = 1,
+		CURRENT_AREA = 2,
+		CHARACTER_LEVEL = 3,
+		OTHER_SEQUENTIAL = 4,
+		OTHER_NONSEQUENTIAL = 5
+	}
+	
+	public enum CBStatusBarBehavior
+	{
+		Ignore = 0,
+		RespectButtons = 1,
+		Respect = 2
+	}
+}
