@@ -2086,9 +2086,9 @@ public class C_Scene3Controll : MonoBehaviour
         switch (item.GetComponent<C_StoreItem>().body_part)
         {
             case C_Enums.typeItems.headdress:
-                // On level One a piece already collected locks its slot, and later items of that
+                // On the Easy level a piece already collected locks its slot, and later items of that
                 // kind are ignored.
-                if (level == C_Enums.Level.One)
+                if (level == C_Enums.Level.Easy)
                     if (Instance.ml_need_obj[0] == true)
                         return;
 
@@ -2113,7 +2113,7 @@ public class C_Scene3Controll : MonoBehaviour
                 break;
 
             case C_Enums.typeItems.body:
-                if (level == C_Enums.Level.One)
+                if (level == C_Enums.Level.Easy)
                     if (Instance.ml_need_obj[1] == true)
                         return;
 
@@ -2149,7 +2149,7 @@ public class C_Scene3Controll : MonoBehaviour
                 break;
 
             case C_Enums.typeItems.boots:
-                if (level == C_Enums.Level.One)
+                if (level == C_Enums.Level.Easy)
                     if (Instance.ml_need_obj[2] == true)
                         return;
 
@@ -2177,7 +2177,7 @@ public class C_Scene3Controll : MonoBehaviour
                 break;
 
             case C_Enums.typeItems.hand:
-                if (level == C_Enums.Level.One)
+                if (level == C_Enums.Level.Easy)
                     if (Instance.ml_need_obj[3] == true)
                         return;
 
