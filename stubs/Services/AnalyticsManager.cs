@@ -7,7 +7,7 @@ namespace FenveFen
     {
         public static void LogEvent(AnalyticsEvents evt, string param)
         {
-            Debug.Log("analytics: " + evt + " " + param);
+            Host.Log("analytics: " + evt + " " + param);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace FenveFen
 
         public void RefreshSmallBanner(AdsInterop.AdPosition pos, AdsInterop.AdSize size)
         {
-            Debug.Log("ad: banner " + pos + " " + size);
+            Host.Log("ad: banner " + pos + " " + size);
         }
     }
 }
