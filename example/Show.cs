@@ -29,6 +29,7 @@ public static class Show
 		{
 			if (sr.sprite != null) parts.Add("sprite=" + sr.sprite.name);
 			if (sr.color.a < 1f) parts.Add("alpha=" + N(sr.color.a));
+			if (sr.color.r < 1f || sr.color.g < 1f || sr.color.b < 1f) parts.Add("color=" + N(sr.color.r) + "," + N(sr.color.g) + "," + N(sr.color.b));
 			if (!sr.enabled) parts.Add("hidden");
 		}
 		var img = t.GetComponent<Image>();

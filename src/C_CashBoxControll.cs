@@ -111,6 +111,7 @@ public class C_CashBoxControll : MonoBehaviour {
       }
     }
 
+    if (image != null && Input.GetMouseButton (0)) image.f_Move();   // Пока кнопка зажата, image следует за мышкой
     if (Input.GetMouseButtonUp (0)) {   // Если мышка поднялась
       if (image != null) {   // Если image заполнен
         RaycastHit2D hit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
