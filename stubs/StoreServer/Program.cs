@@ -1,7 +1,8 @@
 // Stand-in for the app stores' web pages (Google Play, App Store, Microsoft Store), which can't be
 // reached from here. For each app alias of apps.json (alias -> name) it serves the page that
 // PromoPlugin.MarketBridge.GetMarketURL asks for on each platform, holding the app's name and icon
-// URL between the markers MarketBridge cuts them out by, and the icon itself: a 128x128 PNG.
+// URL between the markers MarketBridge cuts them out by, and the icon itself: a 128x128 PNG. An
+// alias whose name is null gets a page without the markers.
 // Run: dotnet run --project stubs/StoreServer -- PORT   (listens on http://127.0.0.1:PORT/)
 using System;
 using System.Collections.Generic;
@@ -47,6 +48,8 @@ while (true)
         body = Png(128, 128, Colour(alias));
         type = "image/png";
     }
+    if (page != null && apps[alias] == null)
+        page = "<p>No name or icon here.</p>";
     if (page != null)
         body = Encoding.UTF8.GetBytes("<!DOCTYPE html>\n<html><head><title>" + apps[alias] + "</title></head><body>\n" + page + "\n</body></html>\n");
 
