@@ -63,9 +63,9 @@ public class DropedCandy : MonoBehaviour {
 		if(isActive) {
 			_Animation.Play();
 
-			// The child is zeroed in world space on every activation; the parent's placement then
+			// The child is zeroed on its parent on every activation; the parent's placement then
 			// decides where it shows.
-			currTransform.position = Vector2.zero;
+			currTransform.localPosition = Vector2.zero;
 			_BoxCollider.enabled = true;
 		}
 	}
