@@ -200,6 +200,8 @@ public class C_Scene3Controll : MonoBehaviour
                 f_ButtonController();
                 f_ExchangeController();
                 f_MoveController();
+                // George knocks an item down every 2 s of play.
+                if ((Time.time - mv_start_game_time) % 2f < Time.deltaTime) f_ThrowDown();
             }
             else if (!game_over_realy)
             {
@@ -323,12 +325,12 @@ public class C_Scene3Controll : MonoBehaviour
     //нажатия и перетаскивания по экрану
     void f_ButtonController()
     {
-        if (!Input.GetMouseButtonDown(0))
+        if (!Input.GetMouseButtonDown(0) && !Input.GetMouseButtonUp(0))
         {
             return;
         }
 
-        if (!game_over)
+        if (!game_over && Input.GetMouseButtonDown(0))
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
@@ -371,7 +373,7 @@ public class C_Scene3Controll : MonoBehaviour
         }
 
         // On a miss Raycast leaves an empty hit, so collider is null here and nothing is dragged.
-        if (hit.collider != null)
+        if (Input.GetMouseButtonUp(0) && hit.collider != null)
         {
             if (hit.collider.tag == "item")
             {

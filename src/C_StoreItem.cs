@@ -18,6 +18,9 @@ public class C_StoreItem : MonoBehaviour
 
     void Update()
     {
+        if (move)
+            f_Move();
+
         // More than 30 world units from mv_Peppa while down counts as dropped: the item is
         // reparented to the pool, its collider is removed and every state flag is cleared.
         if (down && Vector3.Distance(gameObject.transform.position, C_Scene3Controll.Instance.mv_Peppa.transform.position) > 30)
