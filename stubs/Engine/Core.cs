@@ -246,7 +246,6 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta;
-		public Vector2 anchoredPosition;
 		public Vector2 offsetMin;
 		public Vector2 offsetMax;
 	}

@@ -23,7 +23,6 @@ namespace UnityEngine
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static bool building;
-		internal static string activeScene = "";
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static string pendingLoad;
 		static AsyncOperation pendingOperation;
@@ -50,7 +49,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			roots.Clear(); keptOnLoad.Clear(); pendingDestroy.Clear(); coroutines.Clear(); invokes.Clear();
-			scenes.Clear(); pendingLoad = null; pendingOperation = null; activeScene = "";
+			scenes.Clear(); pendingLoad = null; pendingOperation = null;
 			Time.time = 0; Time.frameCount = 0;
 			Input.Clear();
 			Application.platform = RuntimePlatform.Android;
@@ -153,7 +152,6 @@ namespace UnityEngine
 			foreach (Transform r in roots.ToList())
 				if (!keptOnLoad.Contains(r.go)) DestroyNow(r.go);
 			keptOnLoad.RemoveWhere(g => g.destroyed);
-			activeScene = name;
 			Action build;
 			if (!scenes.TryGetValue(name, out build))
 			{
@@ -332,7 +330,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get { return Host.FrameTime; } }
-		public static float unscaledDeltaTime { get { return Host.FrameTime; } }
 		public static int frameCount { get; internal set; }
 	}
 
@@ -353,7 +350,7 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
-	public static partial class HostInput
+	public static class HostInput
 	{
 		/// <summary>Sets the pointer for the next frame at a world point, pressed or released there.</summary>
 		public static void Pointer(Vector2 world, bool press, bool release)

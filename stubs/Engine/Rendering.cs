@@ -84,10 +84,7 @@ namespace UnityEngine
 		internal string state = "";
 
 		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) ? (int)v : 0; }
-		public void SetTrigger(string name) { parameters[name] = true; }
 		public void Play(string stateName) { state = stateName; }
 
 		/// <summary>The state played and the parameters that are set, for the host's show.</summary>
@@ -103,21 +100,14 @@ namespace UnityEngine
 	{
 		public AnimationClip clip;
 		internal List<AnimationClip> clips = new List<AnimationClip>();
-		internal string playing = "";
-		float endTime;
 
 		public void AddClip(AnimationClip clip, string newName) { clips.Add(new AnimationClip(newName, clip.length)); }
-		public bool isPlaying { get { return playing != "" && Time.time < endTime; } }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string animation)
 		{
 			AnimationClip c = clip != null && clip.name == animation ? clip : clips.FirstOrDefault(x => x.name == animation);
-			if (c == null) return false;
-			playing = animation;
-			endTime = Time.time + c.length;
-			return true;
+			return c != null;
 		}
-		public void Stop() { playing = ""; }
 	}
 
 	public class AudioClip : Object
@@ -130,25 +120,17 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f;
-		float endTime = -1f;
 
-		public bool isPlaying { get { return clip != null && (loop ? endTime >= 0 : Time.time < endTime); } }
 		public void Play()
 		{
-			if (clip == null) return;
-			endTime = Time.time + clip.length;
-			Host.Log("sound: " + clip.name + (loop ? " (loop)" : ""));
+			if (clip != null) Host.Log("sound: " + clip.name + (loop ? " (loop)" : ""));
 		}
-		public void Stop() { endTime = -1f; }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { Host.Log("sound: " + clip.name); }
 	}
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play(bool withChildren = true) { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Clear() { }
+		public void Play(bool withChildren = true) { }
+		public void Stop() { }
 	}
 }

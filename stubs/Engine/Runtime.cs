@@ -32,7 +32,6 @@ namespace UnityEngine
 		internal static void Key(KeyCode key) { keys.Add(key); }
 	}
 
-
 	public static class Screen
 	{
 		public static int width { get { return 1280; } }
@@ -42,7 +41,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		/// <summary>The first active camera tagged MainCamera, else the first active camera.</summary>
@@ -121,7 +119,6 @@ namespace UnityEngine
 			File.WriteAllLines(Path, Values.Select(kv => kv.Key + "\t" + kv.Value));
 		}
 
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static int GetInt(string key, int defaultValue = 0)
 		{
@@ -129,11 +126,6 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out s) ? int.Parse(s) : defaultValue;
 		}
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static string GetString(string key, string defaultValue = "")
-		{
-			string s;
-			return Values.TryGetValue(key, out s) ? s : defaultValue;
-		}
 		public static void Save() { }
 	}
 
@@ -276,16 +268,10 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name;
-	}
-
 	/// <summary>Loads at the end of the frame, destroying all but what DontDestroyOnLoad kept.</summary>
 	public static class SceneManager
 	{
 		public static void LoadScene(string sceneName) { Host.RequestLoad(sceneName); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return Host.RequestLoad(sceneName); }
-		public static Scene GetActiveScene() { return new Scene { name = Host.activeScene }; }
 	}
 }

@@ -48,7 +48,6 @@ namespace UnityEngine
 
 		public bool isDone { get { Wait(); return true; } }
 		public string error { get { Wait(); return failure; } }
-		public byte[] bytes { get { Wait(); return data; } }
 		public string text { get { Wait(); return System.Text.Encoding.UTF8.GetString(data); } }
 
 		/// <summary>A PNG gives its size; anything else gives the engine's 8x8 placeholder.</summary>
