@@ -378,7 +378,7 @@ public class C_Scene3Controll : MonoBehaviour
             if (hit.collider.tag == "item")
             {
                 C_StoreItem temp = hit.collider.gameObject.GetComponent<C_StoreItem>();
-                if (temp.down)
+                if (temp.down && temp.move)
                 {
                     temp.f_Move();
                     temp.move = false;

@@ -156,6 +156,19 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void AFloorItemPressedWhilePeppaJumpsIsNotThrownOnRelease()
+	{
+		// The press during her jump is refused, so the release leaves the item lying on the floor.
+		string o = Example.Run(Args, "wait 5.5;show Floor;click 2 -4;click -4.87 -2.8;wait 0.5;show Floor");
+		string[] floor = After(o, "show Floor");
+		Item before = Objects(floor[0], "Item(Clone)", false).Single(it => it.Sprite == "19_1_4"), after = Objects(floor[1], "Item(Clone)", false).Single(it => it.Sprite == "19_1_4");
+		Assert.Equal((-4.87f, -2.8f), (before.X, before.Y));
+		Assert.DoesNotContain("sound: Throw", o);
+		Assert.Equal(before.X - Objects(floor[0], "Floor", false)[0].X, after.X - Objects(floor[1], "Floor", false)[0].X, 0.05f);
+		Assert.Equal(-2.8f, after.Y);
+	}
+
+	[Fact]
 	public void GeorgeFlipsTheSwitcherAndTheRoomIsDarkForThreeSeconds()
 	{
 		string o = Example.Run(Args, "wait 14" + string.Concat(Enumerable.Repeat(";wait 0.5;show SwitcherHolder;show Dark", 20)));
