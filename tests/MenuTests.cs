@@ -118,6 +118,7 @@ public class MenuTests : IClassFixture<StoreServerFixture>
 	[InlineData(RuntimePlatform.IPhonePlayer, "com.psvn.doors100", "100 Doors", "128x128")]
 	[InlineData(RuntimePlatform.WSAPlayer, "com.psvn.doors100", "100 Doors", "128x128")]
 	[InlineData(RuntimePlatform.Android, "com.sample.nomarkers", "", "none")]
+	[InlineData(RuntimePlatform.IPhonePlayer, "com.sample.nomarkers", "", "none")]
 	public void StorePagesGiveNameAndIconBetweenThePlatformsMarkers(RuntimePlatform platform, string alias, string name, string icon)
 	{
 		PackageData got = null;

@@ -61,8 +61,8 @@ namespace PromoPlugin
         // next section basically using MarketConnection API - to put enought packages in bridge channel
         public void EnqueItems(PackageInfo[] package_info, float delay = 0, bool ovverride_locale = false)
         {
-            // A new batch is ignored while in_progress is positive; nothing shown here changes
-            // in_progress, so it stays 0.
+            // A new batch is ignored while in_progress is positive: each download counts itself
+            // in GetPackageDataOneShot until its result is known.
             if (in_progress <= 0)
                 for (int i = 0; i < package_info.Length; i++)
                 {
@@ -164,6 +164,7 @@ namespace PromoPlugin
 
         public IEnumerator GetPackageDataOneShot(PackageInfo package_info, EditorAction call = null, bool announce = true, bool ovverride_locale = false, float delay = 0)
         {
+			in_progress++;
 			if (delay > 0)
 				yield return new WaitForSeconds (delay);
 			string URL = GetMarketURL(package_info.app_alias, ovverride_locale);
@@ -200,6 +201,7 @@ namespace PromoPlugin
                     icon = www.texture;
                  }
             }
+            in_progress--;
             // or we want to push result straight in cache
             if (announce && OnDataReceived != null)
             {
@@ -231,9 +233,9 @@ namespace PromoPlugin
         {
             string target_url = string.Empty;
             string icon_url_tag = GetIconTag(false);
-            // If the header is absent, IndexOf returns -1 and the search call throws.
+            // If the header is absent, no icon is searched for and the URL stays empty.
             int start_trim_at = ServiceUtils.GetPlatform() == 1 ? txt.IndexOf(ios_app_icon_header): 0;
-            int inner_tag_end = txt.IndexOf(icon_url_tag, start_trim_at);
+            int inner_tag_end = start_trim_at >= 0 ? txt.IndexOf(icon_url_tag, start_trim_at) : -1;
             if (inner_tag_end >= 0)
             {
                 inner_tag_end += icon_url_tag.Length;
