@@ -35,6 +35,10 @@ public class CandySlots : MonoBehaviour {
         DropedCandy.OnPickUp += PickUpCandy;
 	}
 
+	void OnDestroy () {
+		DropedCandy.OnPickUp -= PickUpCandy;
+	}
+
 	void PickUpCandy (Sprite spriteCandy) {
 		// Pickups arriving after the final wave are ignored so the slot index cannot run past the
 		// row.

@@ -1,6 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -8,6 +11,7 @@ using Xunit;
 /// about 10 s; the first passer reaches her at about 13.4 s. Candies lie at y -4.4 to -3.2 and
 /// scroll left; a sweep taps a line across them at two heights, as a player would.
 /// </summary>
+[Collection("engine statics")]
 public class RunTests
 {
 	const string Run = "Helloween_Runner suit=43 seed=1";
@@ -138,5 +142,27 @@ public class RunTests
 		string output = Example.Run(Run, "wait 10;" + Sweep(x, 50) + "wait 1;show Slots");
 		Assert.Equal(picked, Count(output, "sound: Button - Click"));
 		Assert.Equal(5 - picked, Count(Shows(output)[0], "sprite=slot_empty"));
+	}
+
+	[Fact]
+	public void AfterTheRunIsLoadedAgainAPickedCandyFillsTheNewSlots()
+	{
+		var log = new StringWriter();
+		Environment.SetEnvironmentVariable("PREFS_FILE", Path.GetTempFileName());
+		Host.Reset();
+		Host.Output = log;
+		Scenes.RegisterAll();
+		C_Scene3Controll.mv_need_suit = 43;
+		UnityEngine.Random.InitState(1);
+		Host.LoadScene(Runner.Name);
+		Host.Run(1);
+		Host.LoadScene(Runner.Name);
+		Host.Run(15);
+		Transform candy = GameObject.Find("DropCandys").transform.GetChild(0).GetChild(0);
+		candy.GetComponent<DropedCandy>().PickUp();
+		Host.Run(1.5f);
+		Host.Output = Console.Out;
+		Assert.DoesNotContain("exception", log.ToString());
+		Assert.Equal(candy.GetComponent<SpriteRenderer>().sprite, GameObject.Find("Slot0").GetComponent<Image>().sprite);
 	}
 }
