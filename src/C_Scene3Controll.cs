@@ -662,6 +662,9 @@ public class C_Scene3Controll : MonoBehaviour
             // sequence.
             Transform item = mv_List.transform.GetChild(i).transform.GetChild(0);
             item.parent = mv_CheckOut.transform.GetChild(1);
+            // The callbacks below run after the loop, when i has reached childCount, so they read
+            // this copy.
+            int next = i + 1;
             // Hides the list when the fourth flight starts, because z counts flights that have
             // finished and reaches 3 only after three of them.
             void f_Visible()
@@ -691,8 +694,13 @@ public class C_Scene3Controll : MonoBehaviour
                         item.parent = mv_CheckOut.transform.GetChild(0).GetChild(2);
                         item.DOLocalMove(Vector3.zero, 1f).OnComplete(() =>
                         {
-                            item = mv_List.transform.GetChild(i + 1).transform.GetChild(0);
-                            item.parent = mv_CheckOut.transform.GetChild(1);
+                            // This loop has already moved each entry's piece to the belt, so only a
+                            // next entry that still holds a child gives it.
+                            if (next < mv_List.transform.childCount && mv_List.transform.GetChild(next).childCount > 0)
+                            {
+                                item = mv_List.transform.GetChild(next).transform.GetChild(0);
+                                item.parent = mv_CheckOut.transform.GetChild(1);
+                            }
                         });
                     });
                 }));

@@ -331,6 +331,22 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void APieceHangingFromItsTopGoesToTheBagWithoutAnException()
+	{
+		// A list piece drawn below its pivot (art hung by its top edge) takes the checkout's first kind of flight.
+		C_Scene3Controll shop = Load(C_Enums.Level.Easy);
+		shop.mv_List.transform.GetChild(1).GetChild(0).GetComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(120, 120), new Rect(0, 0, 120, 120), new Vector2(0.5f, 1f));
+		var o = new StringWriter();
+		Host.Output = o;
+		shop.f_EndProperty();
+		Host.Run(9);
+		Assert.Equal(4, shop.mv_CheckOut.transform.GetChild(0).GetChild(2).childCount);
+		Host.Run(3);
+		Assert.DoesNotContain("exception", o.ToString());
+		Assert.Contains("scene: cashbox", o.ToString());
+	}
+
+	[Fact]
 	public void PauseKeepsThePlayTime()
 	{
 		C_Scene3Controll shop = Load(C_Enums.Level.Easy);
