@@ -176,10 +176,9 @@ public class C_Person : MonoBehaviour
     {
         if (C_Scene3Controll.Instance.game_over_realy == false)
         {
-            // GetComponent is called before the tag check, so any trigger without a C_StoreItem
-            // throws here.
-            if (other.GetComponent<C_StoreItem>().down == true)
-                if (other.gameObject.tag == "item")
+            // The tag is checked first: only items carry a C_StoreItem.
+            if (other.gameObject.tag == "item")
+                if (other.GetComponent<C_StoreItem>().down == true)
                 {
                     // The item is parked in the pool, drawn behind with a half-transparent child
                     // and stripped of its collider, so it cannot be caught twice.
@@ -203,10 +202,10 @@ public class C_Person : MonoBehaviour
                     {
                         case C_Enums.typeItems.headdress:
                            // On level 0 a slot already holding a required piece is locked: a later
-                           // drop returns early and skips f_Finish and the reset of need.
+                           // drop leaves the switch without dressing her.
                            if((int)C_Scene3Controll.level ==0)
                                 if (C_Scene3Controll.Instance.ml_need_obj[0] == true)
-                                    return;
+                                    break;
                             C_Scene3Controll.Instance.mv_head.GetComponent<SpriteRenderer>().sprite = other.GetComponent<SpriteRenderer>().sprite;
                             // mv_number_suit is 1-based; suit 1 reads entry 0 of
                             // ml_OnPeppaPositionItem, so 0 or a value past the list throws.
@@ -222,18 +221,18 @@ public class C_Person : MonoBehaviour
                             }
                             else
                             {
-                                C_Scene3Controll.Instance.ml_need_obj[0] = false;
                                 if (C_Scene3Controll.Instance.ml_need_obj[0] == true)
                                     C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(0).GetChild(0).transform.DOPunchScale(new Vector3(C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(0).GetChild(0).parent.localScale.x + C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(0).GetChild(0).parent.localScale.x * 0.1f, C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(0).GetChild(0).parent.localScale.y + C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(0).GetChild(0).parent.localScale.y * 0.1f, 2), 0.5f, 10, 1).OnComplete(delegate { C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(0).GetChild(0).parent.GetComponent<SpriteRenderer>().enabled = false; });
                                 else
                                     C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(0).GetChild(0).parent.GetComponent<SpriteRenderer>().enabled = false;
+                                C_Scene3Controll.Instance.ml_need_obj[0] = false;
                             }
 
                             break;
                         case C_Enums.typeItems.body:
                             if ((int)C_Scene3Controll.level == 0)
                                 if (C_Scene3Controll.Instance.ml_need_obj[1] == true)
-                                    return;
+                                    break;
                             C_Scene3Controll.Instance.mv_body.GetComponent<SpriteRenderer>().sprite = other.GetComponent<SpriteRenderer>().sprite;
                             C_Scene3Controll.Instance.mv_body.transform.localPosition = C_Scene3Controll.Instance.ml_OnPeppaPositionItem[other.GetComponent<C_StoreItem>().mv_number_suit - 1].mp_body;
                             C_Scene3Controll.Instance.mv_body.transform.localScale = C_Scene3Controll.Instance.ml_OnPeppaPositionItem[other.GetComponent<C_StoreItem>().mv_number_suit - 1].ms_body;
@@ -252,11 +251,11 @@ public class C_Person : MonoBehaviour
                             }
                             else
                             {
-                                C_Scene3Controll.Instance.ml_need_obj[1] = false;
                                 if (C_Scene3Controll.Instance.ml_need_obj[1] == true)
                                     C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(1).GetChild(0).transform.DOPunchScale(new Vector3(C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(1).GetChild(0).parent.localScale.x + C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(1).GetChild(0).parent.localScale.x * 0.1f, C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(1).GetChild(0).transform.parent.localScale.y + C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(1).GetChild(0).parent.localScale.y * 0.1f, 2), 0.5f, 10, 1).OnComplete(delegate { C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(1).GetChild(0).parent.GetComponent<SpriteRenderer>().enabled = false; });
                                 else
                                     C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(1).GetChild(0).parent.GetComponent<SpriteRenderer>().enabled = false;
+                                C_Scene3Controll.Instance.ml_need_obj[1] = false;
                             }
                             break;
                         // Boots share one sprite and position across all legs; unlike the other
@@ -264,7 +263,7 @@ public class C_Person : MonoBehaviour
                         case C_Enums.typeItems.boots:
                             if ((int)C_Scene3Controll.level == 0)
                                 if (C_Scene3Controll.Instance.ml_need_obj[2] == true)
-                                    return;
+                                    break;
                             for (int i = 0; i < C_Scene3Controll.Instance.ml_leg.Count; i++)
                             {
                                 C_Scene3Controll.Instance.ml_leg[i].GetComponent<SpriteRenderer>().sprite = other.GetComponent<SpriteRenderer>().sprite;
@@ -281,11 +280,11 @@ public class C_Person : MonoBehaviour
 
                             else
                             {
-                                C_Scene3Controll.Instance.ml_need_obj[2] = false;
                                 if (C_Scene3Controll.Instance.ml_need_obj[2] == true)
                                     C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(3).GetChild(0).DOPunchScale(new Vector3(C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(3).GetChild(0).parent.localScale.x + C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(3).GetChild(0).parent.localScale.x * 0.1f, C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(3).GetChild(0).transform.parent.localScale.y + C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(3).GetChild(0).parent.localScale.y * 0.1f, 2), 0.5f, 10, 1).OnComplete(delegate { C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(3).GetChild(0).transform.parent.GetComponent<SpriteRenderer>().enabled = false; });
                                 else
                                     C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(3).GetChild(0).parent.GetComponent<SpriteRenderer>().enabled = false;
+                                C_Scene3Controll.Instance.ml_need_obj[2] = false;
                             }
 
 
@@ -293,7 +292,7 @@ public class C_Person : MonoBehaviour
                         case C_Enums.typeItems.hand:
                             if ((int)C_Scene3Controll.level == 0)
                                 if (C_Scene3Controll.Instance.ml_need_obj[3] == true)
-                                    return;
+                                    break;
                             C_Scene3Controll.Instance.mv_thing.GetComponent<SpriteRenderer>().sprite = other.GetComponent<SpriteRenderer>().sprite;
                             C_Scene3Controll.Instance.mv_thing.transform.localPosition = C_Scene3Controll.Instance.ml_OnPeppaPositionItem[other.GetComponent<C_StoreItem>().mv_number_suit - 1].mp_thing;
                             C_Scene3Controll.Instance.mv_thing.transform.localScale = C_Scene3Controll.Instance.ml_OnPeppaPositionItem[other.GetComponent<C_StoreItem>().mv_number_suit - 1].ms_thing;
@@ -308,11 +307,11 @@ public class C_Person : MonoBehaviour
                             }
                             else
                             {
-                                C_Scene3Controll.Instance.ml_need_obj[3] = false;
                                 if (C_Scene3Controll.Instance.ml_need_obj[3] == true)
                                     C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(2).GetChild(0).transform.DOPunchScale(new Vector3(C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(2).GetChild(0).parent.localScale.x + C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(2).GetChild(0).parent.localScale.x * 0.1f, C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(2).GetChild(0).transform.parent.localScale.y + C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(2).GetChild(0).parent.localScale.y * 0.1f, 2), 0.5f, 10, 1).OnComplete(delegate { C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(2).GetChild(0).parent.GetComponent<SpriteRenderer>().enabled = false; });
                                 else
                                     C_Scene3Controll.Instance.mv_PanelItem.transform.GetChild(2).GetChild(0).parent.GetComponent<SpriteRenderer>().enabled = false;
+                                C_Scene3Controll.Instance.ml_need_obj[3] = false;
                             }
                             break;
                     }
@@ -321,7 +320,7 @@ public class C_Person : MonoBehaviour
 
                     // Clearing need stops the same item from satisfying a slot again.
                     other.GetComponent<C_StoreItem>().need = false;
-                    // Runs after every accepted drop so the controller can check whether all slots
+                    // Runs after every caught drop so the controller can check whether all slots
                     // are done.
                     C_Scene3Controll.Instance.f_Finish();
                 }

@@ -907,15 +907,14 @@ public class C_Scene3Controll : MonoBehaviour
 
     public void f_ExchangeController()
     {
-        int num = 0;
         if (can_exchange_bottom)
         {
             // Recycles bars in order: the bar at the index moves to the far end and is refilled.
             // It is added to the list again, so the list grows with every recycle and the index
             // wraps once it passes the last entry.
             GameObject tempObj = ml_PoolBottomBar[mv_num_bottom_exchange];
-            // num is always 0 here, so the height is taken from the first template.
-            tempObj.transform.localPosition = new Vector3(mv_bottom_start_x, ml_BottomBars[num].transform.position.y, tempObj.transform.position.z);
+            // The bar keeps its own height, that of the template it was made from.
+            tempObj.transform.localPosition = new Vector3(mv_bottom_start_x, tempObj.transform.localPosition.y, tempObj.transform.position.z);
             float temp_x = tempObj.transform.GetChild(0).GetComponent<SpriteRenderer>().bounds.size.x;
             mv_bottom_start_x += temp_x - temp_x * 0.07f;
             ml_PoolBottomBar.Add(tempObj);
@@ -969,7 +968,7 @@ public class C_Scene3Controll : MonoBehaviour
                 // Here the spacing uses sprite bounds, which ignore scale, where the setup loop
                 // uses renderer bounds.
                 mv_top_start_x += tempObj.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite.bounds.extents.x + mv_last_transform_top.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite.bounds.extents.x;
-                tempObj.transform.localPosition = new Vector3(mv_top_start_x, ml_TopBars[num].transform.position.y, tempObj.transform.position.z);
+                tempObj.transform.localPosition = new Vector3(mv_top_start_x, tempObj.transform.localPosition.y, tempObj.transform.position.z);
                 ml_PoolTopBar.Add(tempObj);
                 StartCoroutine(f_FillTopItem(tempObj));
                 mv_num_top_exchange++;
@@ -1660,10 +1659,7 @@ public class C_Scene3Controll : MonoBehaviour
                     {
                         int temp11 = Random.Range(0, 50);
 
-                        // Bar type 3 always uses column 0 of each row. The inner loop refills that
-                        // one slot temp_columns1 times, and each pass returns the previous item to
-                        // the pool.
-                        temp1 = gmo.transform.GetChild(0).GetChild(0).transform.GetChild(i).transform.GetChild(0);
+                        temp1 = gmo.transform.GetChild(0).GetChild(0).transform.GetChild(i).transform.GetChild(j);
 
                         //если ячейка занята
                         if (temp1.childCount > 0)
@@ -1713,7 +1709,7 @@ public class C_Scene3Controll : MonoBehaviour
 
                         ml_InstanceObject.Add(gmo1);
 
-                        temp1 = gmo.transform.GetChild(0).GetChild(0).transform.GetChild(i).transform.GetChild(0);
+                        temp1 = gmo.transform.GetChild(0).GetChild(0).transform.GetChild(i).transform.GetChild(j);
 
                         gmo1.transform.position = temp1.position;
                         gmo1.transform.parent = temp1;
@@ -2281,7 +2277,7 @@ public class C_Scene3Controll : MonoBehaviour
 
     /// <summary>
     /// Returns the clicked weight to its pool at local zero, drawn behind everything. The jump lock
-    /// is released in the same call.
+    /// stays on: f_PeppaJumpDown releases it when the jump ends.
     /// </summary>
     void f_HippoGoDown(GameObject girya)
     {
@@ -2290,7 +2286,6 @@ public class C_Scene3Controll : MonoBehaviour
         girya.transform.parent = poolGirya.transform;
         girya.GetComponent<SpriteRenderer>().sortingOrder = -15;
         girya.transform.localPosition = Vector3.zero;
-        jump_access = true;
     }
 
     void f_ThrowDown()

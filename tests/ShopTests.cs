@@ -288,8 +288,8 @@ public class ShopTests
 		return C_Scene3Controll.Instance;
 	}
 
-	/// <summary>A head piece thrown into Peppa's trigger, as a floor item would be.</summary>
-	static void Throw(C_Scene3Controll shop, string sprite, int suit, bool need)
+	/// <summary>A head piece thrown into Peppa's trigger, as a floor item would be; returns it.</summary>
+	static C_StoreItem Throw(C_Scene3Controll shop, string sprite, int suit, bool need)
 	{
 		C_StoreItem item = UnityEngine.Object.Instantiate(shop.mv_TemplateObj).GetComponent<C_StoreItem>();
 		item.GetComponent<SpriteRenderer>().sprite = Kit.Art(sprite);
@@ -300,6 +300,7 @@ public class ShopTests
 		item.gameObject.AddComponent<BoxCollider>();
 		item.transform.position = shop.mv_Peppa.GetComponent<BoxCollider>().bounds.center;
 		Host.Frame();
+		return item;
 	}
 
 	[Theory]
@@ -313,8 +314,12 @@ public class ShopTests
 		Assert.True(shop.ml_need_obj[0] && mark.enabled);
 		Throw(shop, "7_3_1", 7, false);
 		Assert.Equal(kept, shop.ml_need_obj[0]);
+		// A mark that goes plays its highlight (0.5 s) first.
+		Host.Run(0.6f);
 		Assert.Equal(kept, mark.enabled);
 		Assert.Equal(kept ? "43_3_1" : "7_3_1", shop.mv_head.GetComponent<SpriteRenderer>().sprite.name);
+		// A needed piece caught, whether it dresses her or not, goes to the pool no longer needed.
+		Assert.False(Throw(shop, "43_3_1", 43, true).need);
 	}
 
 	[Theory]
