@@ -201,9 +201,9 @@ public class C_Person : MonoBehaviour
                     switch (other.GetComponent<C_StoreItem>().body_part)
                     {
                         case C_Enums.typeItems.headdress:
-                           // On level 0 a slot already holding a required piece is locked: a later
-                           // drop leaves the switch without dressing her.
-                           if((int)C_Scene3Controll.level ==0)
+                           // On the Easy level a slot already holding a required piece is locked: a
+                           // later drop leaves the switch without dressing her.
+                           if (C_Scene3Controll.level == C_Enums.Level.Easy)
                                 if (C_Scene3Controll.Instance.ml_need_obj[0] == true)
                                     break;
                             C_Scene3Controll.Instance.mv_head.GetComponent<SpriteRenderer>().sprite = other.GetComponent<SpriteRenderer>().sprite;
@@ -230,7 +230,7 @@ public class C_Person : MonoBehaviour
 
                             break;
                         case C_Enums.typeItems.body:
-                            if ((int)C_Scene3Controll.level == 0)
+                            if (C_Scene3Controll.level == C_Enums.Level.Easy)
                                 if (C_Scene3Controll.Instance.ml_need_obj[1] == true)
                                     break;
                             C_Scene3Controll.Instance.mv_body.GetComponent<SpriteRenderer>().sprite = other.GetComponent<SpriteRenderer>().sprite;
@@ -261,7 +261,7 @@ public class C_Person : MonoBehaviour
                         // Boots share one sprite and position across all legs; unlike the other
                         // slots their scale is left unchanged.
                         case C_Enums.typeItems.boots:
-                            if ((int)C_Scene3Controll.level == 0)
+                            if (C_Scene3Controll.level == C_Enums.Level.Easy)
                                 if (C_Scene3Controll.Instance.ml_need_obj[2] == true)
                                     break;
                             for (int i = 0; i < C_Scene3Controll.Instance.ml_leg.Count; i++)
@@ -290,7 +290,7 @@ public class C_Person : MonoBehaviour
 
                             break;
                         case C_Enums.typeItems.hand:
-                            if ((int)C_Scene3Controll.level == 0)
+                            if (C_Scene3Controll.level == C_Enums.Level.Easy)
                                 if (C_Scene3Controll.Instance.ml_need_obj[3] == true)
                                     break;
                             C_Scene3Controll.Instance.mv_thing.GetComponent<SpriteRenderer>().sprite = other.GetComponent<SpriteRenderer>().sprite;
