@@ -58,21 +58,21 @@ public class C_CashBoxControll : MonoBehaviour {
     if(Time.time > time + period) {
       // Price minus current total; for example price 17 with 5 paid gives 12, so the 10 tray
       // pulses. Zero or negative pulses nothing.
-      int item = (int.Parse(mv_TextPanel.transform.GetChild(2).GetComponent<TextMesh>().text) - int.Parse(mv_TextPanel.transform.GetChild(0).GetComponent<TextMesh>().text));   // Переменная для хранения как далеко ушли от значения
+      int rest = (int.Parse(mv_TextPanel.transform.GetChild(2).GetComponent<TextMesh>().text) - int.Parse(mv_TextPanel.transform.GetChild(0).GetComponent<TextMesh>().text));   // Переменная для хранения как далеко ушли от значения
       time = Time.time;
-      if (item >= 10) {   // Если 10 и больше
+      if (rest >= 10) {   // Если 10 и больше
         mv_BottomPanel.transform.GetChild(0).GetChild(3).transform.DOScale(new Vector3(1, 1, 1), 0.5f).SetEase(Ease.Linear).OnComplete(()=>{
           mv_BottomPanel.transform.GetChild(0).GetChild(3).transform.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.5f).SetEase(Ease.Linear);
         } );
 
       }
-      else if(item >= 5 && item < 10) {   // если 5 и больше, но меньше 10
+      else if(rest >= 5 && rest < 10) {   // если 5 и больше, но меньше 10
 
         mv_BottomPanel.transform.GetChild(0).GetChild(2).transform.DOScale(new Vector3(1, 1, 1), 0.5f).SetEase(Ease.Linear).OnComplete(()=>{
           mv_BottomPanel.transform.GetChild(0).GetChild(2).transform.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.5f).SetEase(Ease.Linear);
         } );
       }
-      else if(item >= 2 && item < 5) {   // Если 2 и больше, но меньше 5
+      else if(rest >= 2 && rest < 5) {   // Если 2 и больше, но меньше 5
 
         mv_BottomPanel.transform.GetChild(0).GetChild(1).transform.DOScale(new Vector3(1, 1, 1), 0.5f).SetEase(Ease.Linear).OnComplete(()=>{
           mv_BottomPanel.transform.GetChild(0).GetChild(1).transform.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.5f).SetEase(Ease.Linear);
@@ -81,7 +81,7 @@ public class C_CashBoxControll : MonoBehaviour {
 
       // Separate if rather than else-if, but the ranges above never include 1, so at most one tray
       // pulses per tick.
-      if(item == 1) {   // Если проета на 1
+      if(rest == 1) {   // Если проета на 1
 
         mv_BottomPanel.transform.GetChild(0).GetChild(0).transform.DOScale(new Vector3(1, 1, 1), 0.5f).SetEase(Ease.Linear).OnComplete(()=>{
           mv_BottomPanel.transform.GetChild(0).GetChild(0).transform.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.5f).SetEase(Ease.Linear);

@@ -13,7 +13,7 @@ public class C_Person : MonoBehaviour
     /// With id_anim 0 the Animator sits on the first child, otherwise on this object; the lookup
     /// runs on every access, so the child order must stay fixed.
     /// </summary>
-    public Animator Animation
+    public Animator Animator
     {
         get
         {
@@ -26,7 +26,7 @@ public class C_Person : MonoBehaviour
 
     public void f_PeppaRun()
     {
-        Animation.SetBool("run", true);
+        Animator.SetBool("run", true);
     }
 
     /// <summary>
@@ -41,88 +41,88 @@ public class C_Person : MonoBehaviour
 
                 if (enabled == true)
                 {
-                    Animation.SetBool("idle", true);
+                    Animator.SetBool("idle", true);
                 }
                 else
                 {
-                    Animation.SetBool("idle", false);
+                    Animator.SetBool("idle", false);
                 }
                 break;
             case C_Enums.Action.Jump:
 
                 if (enabled == true)
                 {
-                    Animation.SetBool("jump", true);
+                    Animator.SetBool("jump", true);
                 }
                 else
                 {
-                    Animation.SetBool("jump", false);
+                    Animator.SetBool("jump", false);
                 }
                 break;
             case C_Enums.Action.Run:
 
                 if (enabled == true)
                 {
-                    Animation.SetBool("run", true);
+                    Animator.SetBool("run", true);
                 }
                 else
                 {
-                    Animation.SetBool("run", false);
+                    Animator.SetBool("run", false);
                 }
                 break;
             case C_Enums.Action.Down:
 
                 if (enabled == true)
                 {
-                    Animation.SetBool("go_down", true);
+                    Animator.SetBool("go_down", true);
                 }
                 else
                 {
-                    Animation.SetBool("go_down", false);
+                    Animator.SetBool("go_down", false);
                 }
                 break;
             case C_Enums.Action.Joy:
 
                 if (enabled == true)
                 {
-                    Animation.SetBool("joy", true);
+                    Animator.SetBool("joy", true);
                 }
                 else
                 {
-                    Animation.SetBool("joy", false);
+                    Animator.SetBool("joy", false);
                 }
                 break;
             case C_Enums.Action.Talk:
 
                 if (enabled == true)
                 {
-                    Animation.SetBool("talk", true);
+                    Animator.SetBool("talk", true);
                 }
                 else
                 {
-                    Animation.SetBool("talk", false);
+                    Animator.SetBool("talk", false);
                 }
                 break;
             case C_Enums.Action.Walk:
 
                 if (enabled == true)
                 {
-                    Animation.SetBool("go", true);
+                    Animator.SetBool("go", true);
                 }
                 else
                 {
-                    Animation.SetBool("go", false);
+                    Animator.SetBool("go", false);
                 }
                 break;
 
             case C_Enums.Action.Stay:
                 if (enabled == true)
                 {
-                    Animation.SetBool("stay", true);
+                    Animator.SetBool("stay", true);
                 }
                 else
                 {
-                    Animation.SetBool("stay", false);
+                    Animator.SetBool("stay", false);
                 }
                 break;
 
@@ -132,35 +132,35 @@ public class C_Person : MonoBehaviour
                 if (enabled == true)
                 {
                     if (Random.Range(0, 2) == 0)
-                        Animation.SetInteger("waving", 1);
+                        Animator.SetInteger("waving", 1);
                     else
                     {
-                        Animation.SetInteger("waving", 2);
+                        Animator.SetInteger("waving", 2);
                     }
                 }
                 else
                 {
-                    Animation.SetInteger("waving", 0);
+                    Animator.SetInteger("waving", 0);
                 }
                 break;
             case C_Enums.Action.Sit:
                 if (enabled == true)
                 {
-                    Animation.SetBool("sit", true);
+                    Animator.SetBool("sit", true);
                 }
                 else
                 {
-                    Animation.SetBool("sit", false);
+                    Animator.SetBool("sit", false);
                 }
                 break;
             case C_Enums.Action.SitTalk:
                 if (enabled == true)
                 {
-                    Animation.SetBool("sit_talk", true);
+                    Animator.SetBool("sit_talk", true);
                 }
                 else
                 {
-                    Animation.SetBool("sit_talk", false);
+                    Animator.SetBool("sit_talk", false);
                 }
                 break;
 

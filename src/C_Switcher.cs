@@ -11,7 +11,7 @@ public class C_Switcher : MonoBehaviour
     [Range(0f, 1f)]
     public float mv_frequency_switch;
 
-    public Animator Animation
+    public Animator Animator
     {
         get { return this.transform.GetComponent<Animator>(); }
     }
@@ -49,11 +49,11 @@ public class C_Switcher : MonoBehaviour
 
     public void f_SwitchOn()
     {
-        Animation.SetBool("on", true);
+        Animator.SetBool("on", true);
     }
     public void f_SwitchOff()
     {
-        Animation.SetBool("on", false);
+        Animator.SetBool("on", false);
     }
 
 }

@@ -14,7 +14,7 @@ public class DropCandys : MonoBehaviour {
 
 	bool firstCandyDropped;
 	
-	List<DropedCandy> pullDroppedCandys = new List<DropedCandy>();
+	List<DropedCandy> poolDroppedCandys = new List<DropedCandy>();
 	
 	void Start () {
 		helloweenRunLevel.OnFinish += Finish;
@@ -58,8 +58,8 @@ public class DropCandys : MonoBehaviour {
 	/// what gets positioned.
 	/// </summary>
 	Transform GetInstanceCandy () {
-		for(int i = 0; i < pullDroppedCandys.Count; i++) {
-			DropedCandy tempDC = pullDroppedCandys[i];
+		for(int i = 0; i < poolDroppedCandys.Count; i++) {
+			DropedCandy tempDC = poolDroppedCandys[i];
 		
 			if(tempDC.isActive) { continue; }
 			
@@ -73,16 +73,16 @@ public class DropCandys : MonoBehaviour {
 
 		tempDC2.SetActive(true);
 
-		pullDroppedCandys.Add(tempDC2);
+		poolDroppedCandys.Add(tempDC2);
 
 		return temp.transform;
 	}
 
 	void Finish () {
-		for(int i = 0; i < pullDroppedCandys.Count; i++) {
-			DropedCandy tempDC2 = pullDroppedCandys[i];
-			if(tempDC2.isActive) {
-				tempDC2.SetActive(false);
+		for(int i = 0; i < poolDroppedCandys.Count; i++) {
+			DropedCandy tempDC = poolDroppedCandys[i];
+			if(tempDC.isActive) {
+				tempDC.SetActive(false);
 			}
 		}	
 	}

@@ -47,7 +47,7 @@ namespace PromoPlugin
         // class rest
         public static MarketBridge Instance;
         private int in_progress = 0;
-        private float mmin_texture_height = 100f;
+        private float min_texture_width = 100f;
         // Nice club style, yep, delegates once again
         public delegate void Action(string app_bundle, PackageData info);
         public delegate void EditorAction(PackageData info);
@@ -196,7 +196,7 @@ namespace PromoPlugin
                 {
                     if (PromoModule.debug) UnityEngine.Debug.LogWarning("PromoModule: Request error URL=" + icon_url + " error = " + www.error);
                 }
-                else if (www.texture.width >= mmin_texture_height)
+                else if (www.texture.width >= min_texture_width)
                 {
                     icon = www.texture;
                  }
