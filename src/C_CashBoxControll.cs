@@ -234,7 +234,7 @@ public class C_CashBoxControll : MonoBehaviour {
       temp.transform.localScale = Vector3.one;
       temp.transform.DOLocalMove(Vector3.zero, 1f).OnComplete(()=>{
         delivery -= 10;
-        f_TextChange2(delivery);
+        f_TextChangeDelivery(delivery);
         // Random.Range with ints excludes the upper bound, so large coins use clips 4 to 6 and
         // small ones clips 1 to 3; ml_clip needs at least 7 entries.
         AudioController.PlaySound(ml_clip[Random.Range(4, 7)], Vector3.zero);
@@ -248,7 +248,7 @@ public class C_CashBoxControll : MonoBehaviour {
       temp.transform.localScale = Vector3.one;
       temp.transform.DOLocalMove(Vector3.zero, 1f).OnComplete(()=>{
         delivery -= 5;
-        f_TextChange2(delivery);
+        f_TextChangeDelivery(delivery);
         AudioController.PlaySound(ml_clip[Random.Range(4, 7)], Vector3.zero);
       });
     }
@@ -260,7 +260,7 @@ public class C_CashBoxControll : MonoBehaviour {
       temp.transform.localScale = Vector3.one;
       temp.transform.DOLocalMove(Vector3.zero, 1f).OnComplete(()=>{
         delivery -= 2;
-        f_TextChange2(delivery);
+        f_TextChangeDelivery(delivery);
         AudioController.PlaySound(ml_clip[Random.Range(1, 4)], Vector3.zero);
       });
     }
@@ -272,13 +272,13 @@ public class C_CashBoxControll : MonoBehaviour {
       temp.transform.localScale = Vector3.one;
       temp.transform.DOLocalMove(Vector3.zero, 1f).OnComplete(()=>{
         delivery -= 1;
-        f_TextChange2(delivery);
+        f_TextChangeDelivery(delivery);
         AudioController.PlaySound(ml_clip[Random.Range(1, 4)], Vector3.zero);
       });
     }
   }
 
-  private void f_TextChange2(int delivery) {
+  private void f_TextChangeDelivery(int delivery) {
     // Если положили ровно проделать, то все хорошо, запускаем покатушки
     if (delivery == 0) {
       // With delivery 0 this shows exactly the price.

@@ -41,15 +41,15 @@ public class C_Clock : MonoBehaviour {
   public IEnumerator f_Rotate() {
     // One tick per second: over mv_gametime seconds the hand turns a full 360 degrees and the fill
     // goes from 0 to 1. Example: 60 seconds gives 6 degrees and 1/60 fill per tick.
-    float step = 360f / C_Scene3Controll.Instance.mv_gametime;
-    float step2 = 1f / C_Scene3Controll.Instance.mv_gametime;
+    float angleStep = 360f / C_Scene3Controll.Instance.mv_gametime;
+    float fillStep = 1f / C_Scene3Controll.Instance.mv_gametime;
 
     Image tempImage = transform.GetChild(1).GetComponent<Image>();
     var tempTransform = transform.GetChild(2);
 
     while(!_stop && tempImage.fillAmount < 1) {
-      tempTransform.localEulerAngles -= new Vector3(0, 0, step);
-      tempImage.fillAmount += step2;
+      tempTransform.localEulerAngles -= new Vector3(0, 0, angleStep);
+      tempImage.fillAmount += fillStep;
       yield return new WaitForSeconds(1f);
     }
   }

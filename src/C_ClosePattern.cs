@@ -24,8 +24,8 @@ public class C_ClosePattern : MonoBehaviour
         int rndKits = Random.Range(0, ml_HeadItems.Count);
         // The file is loaded from Resources/Jsons; a missing file gives null and the next line
         // throws.
-        TextAsset t1 = Resources.Load(string.Format("Jsons/{0}", json_name)) as TextAsset;
-        ml_closeProperties = LitJson.JsonMapper.ToObject<List<C_FamilyProperties>>(t1.text);
+        TextAsset file = Resources.Load(string.Format("Jsons/{0}", json_name)) as TextAsset;
+        ml_closeProperties = LitJson.JsonMapper.ToObject<List<C_FamilyProperties>>(file.text);
         
         mv_head.GetComponent<SpriteRenderer>().sprite = ml_HeadItems[rndKits];
         mv_head.transform.localPosition = ml_closeProperties[rndKits].mp_head;

@@ -254,20 +254,20 @@ public class C_Scene3Controll : MonoBehaviour
     }
 
     //заполняем список половинным списком уникальных элементов
-    public void f_GenerateLists(List<Sprite> l1, List<Sprite> l2)
+    public void f_GenerateLists(List<Sprite> items, List<Sprite> half)
     {
-        // Fills l2 with l1.Count / 2 distinct sprites, using integer division: 7 items give 3, 1
-        // item gives 0. l1 must hold at least that many distinct sprites, or the inner retry loop
-        // never ends. l2 is never cleared, so a second call with the same pair adds nothing once
-        // l2 is half full.
-        while (l2.Count < l1.Count / 2)
+        // Fills half with items.Count / 2 distinct sprites, using integer division: 7 items give 3,
+        // 1 item gives 0. items must hold at least that many distinct sprites, or the inner retry
+        // loop never ends. half is never cleared, so a second call with the same pair adds nothing
+        // once it is full.
+        while (half.Count < items.Count / 2)
         {
-            int temp = Random.Range(0, l1.Count);
-            while (l2.Contains(l1[temp]))
+            int temp = Random.Range(0, items.Count);
+            while (half.Contains(items[temp]))
             {
-                temp = Random.Range(0, l1.Count);
+                temp = Random.Range(0, items.Count);
             }
-            l2.Add(l1[temp]);
+            half.Add(items[temp]);
         }
     }
 
@@ -1196,24 +1196,23 @@ public class C_Scene3Controll : MonoBehaviour
 
         int columns = gmo.transform.GetChild(0).transform.GetChild(0).childCount;
 
-        int temp;
-        temp = Random.Range(1, 41);
-        float tempTime = Random.Range(0f, 1f);
+        int suit = Random.Range(1, 41);
+        float roll = Random.Range(0f, 1f);
 
         // Forced needed items start only after more than 15 bar fills; before that every slot on
         // the bench gets a random suit. count_instance goes up once per filled bar, top or bottom.
         // With mv_frequency_need_items at 0.3, about 3 of every 10 later fills put the needed suit
         // on the whole bench.
-        if (count_instance > 15 && tempTime < mv_frequency_need_items)
+        if (count_instance > 15 && roll < mv_frequency_need_items)
         {
-            temp = mv_need_suit;
+            suit = mv_need_suit;
         }
         else
         {
             // The integer Random.Range excludes its upper bound, so this picks a suit number from
             // 1 to ml_BottomHalf.Count. The sprite is then found by the name "<number>_2". If no
             // sprite has that name, f_FindSprite returns null and the slot gets no picture.
-            temp = Random.Range(1, ml_BottomHalf.Count + 1);
+            suit = Random.Range(1, ml_BottomHalf.Count + 1);
         }
 
         //если ячейка занята, возвращаем прежнюю вещь в пул
@@ -1243,8 +1242,8 @@ public class C_Scene3Controll : MonoBehaviour
             GameObject gmo1 = poolContainer.transform.GetChild(temp_index).gameObject;
             poolContainer.transform.GetChild(temp_index).GetComponent<C_StoreItem>().isBusy = true;
             gmo1.transform.localScale = Vector3.one;
-            gmo1.GetComponent<SpriteRenderer>().sprite = f_FindSprite(temp + "_2");
-            gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = f_FindSprite(temp + "_2");
+            gmo1.GetComponent<SpriteRenderer>().sprite = f_FindSprite(suit + "_2");
+            gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = f_FindSprite(suit + "_2");
             gmo1.GetComponent<C_StoreItem>().typePos = C_Enums.typePos.bottom;
             gmo1.GetComponent<C_StoreItem>().body_part = C_Enums.typeItems.boots;
             gmo1.GetComponent<SpriteRenderer>().sortingOrder = 6;
@@ -1254,9 +1253,9 @@ public class C_Scene3Controll : MonoBehaviour
             // depth of 10 lets the camera ray along z reach it.
             gmo1.GetComponent<BoxCollider>().size = new Vector3(gmo1.GetComponent<BoxCollider>().size.x * 1.3f, gmo1.GetComponent<BoxCollider>().size.y * 1.3f, 10);
 
-            gmo1.GetComponent<C_StoreItem>().mv_number_suit = temp;
+            gmo1.GetComponent<C_StoreItem>().mv_number_suit = suit;
 
-            if (temp == mv_need_suit)
+            if (suit == mv_need_suit)
             {
                 gmo1.GetComponent<C_StoreItem>().need = true;
             }

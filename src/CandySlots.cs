@@ -29,8 +29,8 @@ public class CandySlots : MonoBehaviour {
 	void Start () {
 		// Slots appear only once the first family controller, cast to PeppaControll, reports it is
 		// ready.
-		PeppaControll ppc = helloweenRunLevel.familyControlls[0] as PeppaControll;
-		ppc.OnReady += EmersionOnPeppaReady;
+		PeppaControll peppa = helloweenRunLevel.familyControlls[0] as PeppaControll;
+		peppa.OnReady += EmersionOnPeppaReady;
 		
         DropedCandy.OnPickUp += PickUpCandy;
 	}

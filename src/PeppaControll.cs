@@ -74,8 +74,8 @@ public class PeppaControll : CharacterControll {
 	          // Grows toward 0.3243424 scale at that same amount per second while leaving the car;
 	          // it can slightly overshoot on the last frame.
 	          if(transform.localScale.x < 0.3243424f) {
-	            float tempF = (0.3243424f * Time.deltaTime);
-	            transform.localScale += new Vector3(tempF, tempF, 0f);
+	            float growth = 0.3243424f * Time.deltaTime;
+	            transform.localScale += new Vector3(growth, growth, 0f);
 	          }
 
 	          if(transform.position.x >= nextPosition.x) {
