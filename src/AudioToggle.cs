@@ -28,13 +28,13 @@ public class AudioToggle : ToggleButton
 		bool param = false;
 		switch (ToggleType)
 		{
-		case AudioToggle.Toggles.Music:
+		case Toggles.Music:
 			param = !GameSettings.IsMusicEnabled();
 			break;
-		case AudioToggle.Toggles.Sounds:
+		case Toggles.Sounds:
 			param = !GameSettings.IsSoundsEnabled();
 			break;
-		case AudioToggle.Toggles.Vibro:
+		case Toggles.Vibro:
 			param = !GameSettings.IsVibroEnabled();
 			break;
 		}
@@ -45,13 +45,13 @@ public class AudioToggle : ToggleButton
 	{
 		switch (ToggleType)
 		{
-		case AudioToggle.Toggles.Music:
+		case Toggles.Music:
 			GameSettings.EnableMusic(!param);
 			break;
-		case AudioToggle.Toggles.Sounds:
+		case Toggles.Sounds:
 			GameSettings.EnableSounds(!param);
 			break;
-		case AudioToggle.Toggles.Vibro:
+		case Toggles.Vibro:
 			GameSettings.EnableVibro(!param);
 			break;
 		}

@@ -130,7 +130,7 @@ public class C_CashBoxControll : MonoBehaviour {
         else {
           // Only values 1, 2, 5 and 10 have a tray; any other value keeps its current parent and
           // just gets the local offset below.
-          switch (image.GetComponent<InpImage>()._ekvivalent) {
+          switch (image._ekvivalent) {
             case 1:   // Если ₽ 1
               image.gameObject.transform.parent = mv_BottomPanel.transform.GetChild(0).GetChild(0).transform;
             break;
@@ -145,7 +145,7 @@ public class C_CashBoxControll : MonoBehaviour {
             break;
           }
 
-          image.gameObject.transform.localPosition = Vector3.zero + new Vector3(Random.Range(-0.1f, 0.1f), Random.Range(-0.1f, 0.1f), 0);
+          image.gameObject.transform.localPosition = new Vector3(Random.Range(-0.1f, 0.1f), Random.Range(-0.1f, 0.1f), 0);
           make = false;   // make = false
           image = null;   // Опустошаем image
           f_TextChange();

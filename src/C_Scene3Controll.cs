@@ -181,7 +181,7 @@ public class C_Scene3Controll : MonoBehaviour
         f_Init();
         PlayerPrefs.SetString("LastScene", "Scene3");
         StartCoroutine("f_StartAnimation");
-        ManagerGoogle.Instance.RefreshSmallBanner(FenveFen.AdsInterop.AdPosition.Bottom_Right, FenveFen.AdsInterop.AdSize.Standard_banner_320x50);
+        ManagerGoogle.Instance.RefreshSmallBanner(AdsInterop.AdPosition.Bottom_Right, AdsInterop.AdSize.Standard_banner_320x50);
     }
 
 
@@ -709,7 +709,7 @@ public class C_Scene3Controll : MonoBehaviour
             }
             else
             {
-                seq.Append(item.DOLocalMove(Vector3.zero + new Vector3(5.55f, -0.269f, 0), 0.7f).SetEase(Ease.OutCubic)
+                seq.Append(item.DOLocalMove(new Vector3(5.55f, -0.269f, 0), 0.7f).SetEase(Ease.OutCubic)
                 .OnPlay(() =>
                 {
                     if (z == 3)
@@ -1062,8 +1062,7 @@ public class C_Scene3Controll : MonoBehaviour
         string name = ml_Top[temp].name;
         string[] res = f_Parse(name);
         //если плохая композиция, то пусть лучше будет пустой бар
-        int body_part;
-        body_part = int.Parse(res[2]);
+        int body_part = int.Parse(res[2]);
         switch (body_part)
         {
             case 1:
@@ -1178,8 +1177,7 @@ public class C_Scene3Controll : MonoBehaviour
 
     public string[] f_Parse(string name)
     {
-        string[] res = name.Split('_');
-        return res;
+        return name.Split('_');
     }
 
     //Заполнение нижней линии пустых баров (лавки)

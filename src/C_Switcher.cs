@@ -42,7 +42,7 @@ public class C_Switcher : MonoBehaviour
         {
             _move = false;
             _switch = false;
-            transform.parent.position = new Vector3(10.0f, transform.parent.position.y, transform.parent.position.z); ;
+            transform.parent.position = new Vector3(10.0f, transform.parent.position.y, transform.parent.position.z);
             StartCoroutine(C_Scene3Controll.Instance.f_RandomEvent());
         }
     }

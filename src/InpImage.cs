@@ -27,7 +27,6 @@ public class InpImage : MonoBehaviour {
   public InpImage f_ScaleUp() {
     // Needs at least three clips; the int overload of Random.Range picks index 0 to 2.
     AudioSource.PlayClipAtPoint(ml_clip[Random.Range(0, 3)], Vector3.zero);
-    transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
     toStart = transform.position;
     return this;
   }

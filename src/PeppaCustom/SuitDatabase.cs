@@ -14,9 +14,7 @@ namespace PeppaCustom {
 
         void Start () {
             // The stored value counts from 1, while the enum is assumed to count from 0.
-            int tempI = C_Scene3Controll.mv_need_suit - 1;
-            C_Enums.Suits enumSuites = (C_Enums.Suits)tempI;
-			EquipSuit(enumSuites);
+			EquipSuit((C_Enums.Suits)(C_Scene3Controll.mv_need_suit - 1));
 		}
 
 		void OnValidate () {

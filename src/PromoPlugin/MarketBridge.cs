@@ -66,10 +66,9 @@ namespace PromoPlugin
             if (in_progress <= 0)
                 for (int i = 0; i < package_info.Length; i++)
                 {
-                    bool or_lo = ovverride_locale;
                     // Staggers the requests by 0.1 s, so the fifth item starts at 0.4 s.
                     float startup_delay = i * 0.1f;
-                    StartCoroutine(GetPackageDataOneShot(package_info[i], announce: true, ovverride_locale: or_lo, delay: startup_delay));
+                    StartCoroutine(GetPackageDataOneShot(package_info[i], announce: true, ovverride_locale: ovverride_locale, delay: startup_delay));
                 }
             else if (PromoModule.debug)
                 UnityEngine.Debug.Log("PromoModule: There still " + in_progress + " downloads in progress");

@@ -37,11 +37,11 @@ namespace PromoPlugin
 
         };
 
-        public static List<UnityEngine.SystemLanguage> supported_languages = new List<UnityEngine.SystemLanguage> {
+        public static List<SystemLanguage> supported_languages = new List<SystemLanguage> {
         
-            UnityEngine.SystemLanguage.English,
-            UnityEngine.SystemLanguage.Russian,
-            UnityEngine.SystemLanguage.Ukrainian
+            SystemLanguage.English,
+            SystemLanguage.Russian,
+            SystemLanguage.Ukrainian
         };
         
         public static void LoadProjectSettings()
