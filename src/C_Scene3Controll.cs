@@ -1297,8 +1297,7 @@ public class C_Scene3Controll : MonoBehaviour
                     string nameOfSprite = ml_Top1Half[Random.Range(0, ml_Top1Half.Count)].name;
                     string[] res = f_Parse(nameOfSprite);
 
-                    int body_part;
-                    body_part = int.Parse(res[2]);
+                    int body_part = int.Parse(res[2]);
                     switch (body_part)
                     {
                         case 1:
@@ -1327,8 +1326,8 @@ public class C_Scene3Controll : MonoBehaviour
                             break;
                     }
 
-                    float tempTime = Random.Range(0f, 1f);
-                    if (count_instance > 15 && tempTime < mv_frequency_need_items)
+                    float roll = Random.Range(0f, 1f);
+                    if (count_instance > 15 && roll < mv_frequency_need_items)
                     {
                         // Every sprite of the needed suit matches, and the last one in list order
                         // wins. If none matches, the random name picked above is kept.
@@ -1408,8 +1407,8 @@ public class C_Scene3Controll : MonoBehaviour
 
                             gmo1.GetComponent<SpriteRenderer>().sprite = f_FindSprite(nameOfSprite);
                             gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = f_FindSprite(nameOfSprite);
-                            BoxCollider tempBoxCollider = gmo1.AddComponent<BoxCollider>();
-                            tempBoxCollider.size = new Vector3(tempBoxCollider.size.x, tempBoxCollider.size.y, 10);
+                            BoxCollider gmo1BoxCollider = gmo1.AddComponent<BoxCollider>();
+                            gmo1BoxCollider.size = new Vector3(gmo1BoxCollider.size.x, gmo1BoxCollider.size.y, 10);
                             f_FillItemTop(gmo1, nameOfSprite);
                             // Items on bar type 1 are shown at half size.
                             gmo1.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
@@ -1439,13 +1438,12 @@ public class C_Scene3Controll : MonoBehaviour
                 break;
 
             case C_Enums.topItems.bar2:
-                int temp_rows = gmo.transform.GetChild(0).childCount;
-                int temp_columns = gmo.transform.GetChild(0).transform.GetChild(0).childCount;
-                string temp_nameOfSprite = ml_Top2Half[Random.Range(0, ml_Top2Half.Count)].name;
-                string[] temp_res = f_Parse(temp_nameOfSprite);
-                int temp_body_part;
-                temp_body_part = int.Parse(temp_res[2]);
-                switch (temp_body_part)
+                int rows2 = gmo.transform.GetChild(0).childCount;
+                int columns2 = gmo.transform.GetChild(0).transform.GetChild(0).childCount;
+                string nameOfSprite2 = ml_Top2Half[Random.Range(0, ml_Top2Half.Count)].name;
+                string[] res2 = f_Parse(nameOfSprite2);
+                int body_part2 = int.Parse(res2[2]);
+                switch (body_part2)
                 {
                     case 1:
                         if (ml_need_obj[0])
@@ -1474,27 +1472,27 @@ public class C_Scene3Controll : MonoBehaviour
                 }
                 yield return null;
 
-                float temp_tempTime = Random.Range(0f, 1f);
+                float roll2 = Random.Range(0f, 1f);
 
-                if (count_instance > 15 && temp_tempTime < mv_frequency_need_items)
+                if (count_instance > 15 && roll2 < mv_frequency_need_items)
                 {
                     for (int l = 0; l < ml_Top2Items.Count; l++)
                     {
                         if (int.Parse(f_Parse(ml_Top2Items[l].name)[0]) == mv_need_suit)
                         {
-                            temp_nameOfSprite = ml_Top2Items[l].name;
+                            nameOfSprite2 = ml_Top2Items[l].name;
                         }
                     }
                 }
                 else
                 {
-                    temp_nameOfSprite = ml_Top2Half[Random.Range(0, ml_Top2Half.Count)].name;
+                    nameOfSprite2 = ml_Top2Half[Random.Range(0, ml_Top2Half.Count)].name;
                 }
 
-                for (int i = 0; i < temp_rows; i++)
+                for (int i = 0; i < rows2; i++)
                 {
                     yield return null;
-                    for (int j = 0; j < temp_columns; j++)
+                    for (int j = 0; j < columns2; j++)
                     {
                         Transform temp = gmo.transform.GetChild(0).transform.GetChild(i).transform.GetChild(j);
                         //если ячейка занята
@@ -1518,11 +1516,11 @@ public class C_Scene3Controll : MonoBehaviour
                                 tempItem.isBusy = false;
                                 tempItem.need = false;
                                 temp.transform.GetChild(0).GetComponent<Animator>().enabled = false;
-                                SpriteRenderer tempTransSprite = temp.transform.GetChild(0).GetComponent<SpriteRenderer>();
-                                tempTransSprite.color = new Vector4(0, 0, 0, 0.5f);
+                                SpriteRenderer tempChildSprite = temp.transform.GetChild(0).GetComponent<SpriteRenderer>();
+                                tempChildSprite.color = new Vector4(0, 0, 0, 0.5f);
                                 Destroy(temp.GetComponent<BoxCollider>());
                                 temp.GetComponent<SpriteRenderer>().sortingOrder = -15;
-                                tempTransSprite.sortingOrder = -15;
+                                tempChildSprite.sortingOrder = -15;
                                 temp.transform.parent = poolContainer.transform;
                             }
                         }
@@ -1551,13 +1549,13 @@ public class C_Scene3Controll : MonoBehaviour
                             }
                             var gmo1 = poolContainer.transform.GetChild(index).gameObject;
                             poolContainer.transform.GetChild(index).GetComponent<C_StoreItem>().isBusy = true;
-                            f_FillItemTop(gmo1, temp_nameOfSprite);
-                            var gmoSprite = gmo1.GetComponent<SpriteRenderer>();
-                            gmoSprite.sprite = f_FindSprite(temp_nameOfSprite);
-                            gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = f_FindSprite(temp_nameOfSprite);
+                            f_FillItemTop(gmo1, nameOfSprite2);
+                            var gmo1SpriteRenderer = gmo1.GetComponent<SpriteRenderer>();
+                            gmo1SpriteRenderer.sprite = f_FindSprite(nameOfSprite2);
+                            gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = f_FindSprite(nameOfSprite2);
                             // Small textures (under 100 px on both sides) keep full size. Larger
                             // ones shrink to 0.7.
-                            if (gmoSprite.sprite.texture.height < 100 && gmoSprite.sprite.texture.width < 100)
+                            if (gmo1SpriteRenderer.sprite.texture.height < 100 && gmo1SpriteRenderer.sprite.texture.width < 100)
                             {
                                 gmo1.transform.localScale = new Vector3(1f, 1f, 1f);
                             }
@@ -1593,18 +1591,17 @@ public class C_Scene3Controll : MonoBehaviour
 
             case C_Enums.topItems.bar3:
 
-                int temp_rows1 = gmo.transform.GetChild(0).GetChild(0).childCount;
-                int temp_columns1 = gmo.transform.GetChild(0).GetChild(0).GetChild(0).childCount;
+                int rows3 = gmo.transform.GetChild(0).GetChild(0).childCount;
+                int columns3 = gmo.transform.GetChild(0).GetChild(0).GetChild(0).childCount;
 
-                Transform temp1 = gmo.transform.GetChild(0).GetChild(0);
+                Transform temp3 = gmo.transform.GetChild(0).GetChild(0);
 
                 // Sorting order rises by one per slot, so later slots draw over earlier ones.
-                int layer = -15;
-                string temp_nameOfSprite1 = ml_Top3Half[Random.Range(0, ml_Top3Half.Count)].name;
-                string[] res1 = f_Parse(temp_nameOfSprite1);
-                int temp_body_part1;
-                temp_body_part1 = int.Parse(res1[2]);
-                switch (temp_body_part1)
+                int layer3 = -15;
+                string nameOfSprite3 = ml_Top3Half[Random.Range(0, ml_Top3Half.Count)].name;
+                string[] res3 = f_Parse(nameOfSprite3);
+                int body_part3 = int.Parse(res3[2]);
+                switch (body_part3)
                 {
                     case 1:
                         if (ml_need_obj[0])
@@ -1632,58 +1629,58 @@ public class C_Scene3Controll : MonoBehaviour
                         break;
                 }
                 yield return null;
-                float temp_tempTime1 = Random.Range(0f, 1f);
+                float roll3 = Random.Range(0f, 1f);
 
-                if (count_instance > 15 && temp_tempTime1 < mv_frequency_need_items)
+                if (count_instance > 15 && roll3 < mv_frequency_need_items)
                 {
                     for (int l = 0; l < ml_Top3Items.Count; l++)
                     {
                         if (int.Parse(f_Parse(ml_Top3Items[l].name)[0]) == mv_need_suit)
                         {
-                            temp_nameOfSprite1 = ml_Top3Items[l].name;
+                            nameOfSprite3 = ml_Top3Items[l].name;
                         }
                     }
                 }
                 else
                 {
-                    temp_nameOfSprite1 = ml_Top3Half[Random.Range(0, ml_Top3Half.Count)].name;
+                    nameOfSprite3 = ml_Top3Half[Random.Range(0, ml_Top3Half.Count)].name;
                 }
 
-                for (int i = 0; i < temp_rows1; i++)
+                for (int i = 0; i < rows3; i++)
                 {
                     yield return null;
-                    for (int j = 0; j < temp_columns1; j++)
+                    for (int j = 0; j < columns3; j++)
                     {
-                        int temp11 = Random.Range(0, 50);
+                        int chance = Random.Range(0, 50);
 
-                        temp1 = gmo.transform.GetChild(0).GetChild(0).transform.GetChild(i).transform.GetChild(j);
+                        temp3 = gmo.transform.GetChild(0).GetChild(0).transform.GetChild(i).transform.GetChild(j);
 
                         //если ячейка занята
-                        if (temp1.childCount > 0)
+                        if (temp3.childCount > 0)
                         {
                             //берём вещь из ячейки
-                            temp1 = temp1.GetChild(0);
+                            temp3 = temp3.GetChild(0);
                             //если это гиря
-                            if (temp1.tag.Equals("girya"))
+                            if (temp3.tag.Equals("girya"))
                             {
 
-                                temp1.GetComponent<C_Girya>().isBusy = false;
-                                temp1.GetComponent<SpriteRenderer>().sortingOrder = -15;
-                                temp1.transform.parent = poolGirya.transform;
+                                temp3.GetComponent<C_Girya>().isBusy = false;
+                                temp3.GetComponent<SpriteRenderer>().sortingOrder = -15;
+                                temp3.transform.parent = poolGirya.transform;
                             }
                             //иначе если это вещь
                             else
                             {
-                                C_StoreItem tempItem = temp1.GetComponent<C_StoreItem>();
+                                C_StoreItem tempItem = temp3.GetComponent<C_StoreItem>();
                                 tempItem.isBusy = false;
                                 tempItem.need = false;
-                                temp1.transform.GetChild(0).GetComponent<Animator>().enabled = false;
-                                SpriteRenderer tempChildSprite = temp1.transform.GetChild(0).GetComponent<SpriteRenderer>();
+                                temp3.transform.GetChild(0).GetComponent<Animator>().enabled = false;
+                                SpriteRenderer tempChildSprite = temp3.transform.GetChild(0).GetComponent<SpriteRenderer>();
                                 tempChildSprite.color = new Vector4(0, 0, 0, 0.5f);
-                                Destroy(temp1.GetComponent<BoxCollider>());
-                                temp1.GetComponent<SpriteRenderer>().sortingOrder = -15;
+                                Destroy(temp3.GetComponent<BoxCollider>());
+                                temp3.GetComponent<SpriteRenderer>().sortingOrder = -15;
                                 tempChildSprite.sortingOrder = -15;
-                                temp1.transform.parent = poolContainer.transform;
+                                temp3.transform.parent = poolContainer.transform;
                             }
                         }
 
@@ -1694,53 +1691,52 @@ public class C_Scene3Controll : MonoBehaviour
                         }
                         var gmo1 = poolContainer.transform.GetChild(index).gameObject;
                         poolContainer.transform.GetChild(index).GetComponent<C_StoreItem>().isBusy = true;
-                        f_FillItemTop(gmo1, temp_nameOfSprite1);
+                        f_FillItemTop(gmo1, nameOfSprite3);
                         gmo1.transform.localScale = Vector3.one;
                         var gmo1SpriteRenderer = gmo1.GetComponent<SpriteRenderer>();
-                        gmo1SpriteRenderer.sprite = f_FindSprite(temp_nameOfSprite1);
-                        gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = f_FindSprite(temp_nameOfSprite1);
-                        var tempBoxCol = gmo1.AddComponent<BoxCollider>();
-                        tempBoxCol.size = new Vector3(tempBoxCol.size.x, tempBoxCol.size.y, 10);
+                        gmo1SpriteRenderer.sprite = f_FindSprite(nameOfSprite3);
+                        gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = f_FindSprite(nameOfSprite3);
+                        var gmo1BoxCollider = gmo1.AddComponent<BoxCollider>();
+                        gmo1BoxCollider.size = new Vector3(gmo1BoxCollider.size.x, gmo1BoxCollider.size.y, 10);
 
-                        gmo1SpriteRenderer.sortingOrder = layer;
+                        gmo1SpriteRenderer.sortingOrder = layer3;
 
                         ml_InstanceObject.Add(gmo1);
 
-                        temp1 = gmo.transform.GetChild(0).GetChild(0).transform.GetChild(i).transform.GetChild(j);
+                        temp3 = gmo.transform.GetChild(0).GetChild(0).transform.GetChild(i).transform.GetChild(j);
 
-                        gmo1.transform.position = temp1.position;
-                        gmo1.transform.parent = temp1;
+                        gmo1.transform.position = temp3.position;
+                        gmo1.transform.parent = temp3;
                         if (isAll)
                         {
                             gmo1SpriteRenderer.enabled = false;
                             gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
-                            tempBoxCol.enabled = false;
+                            gmo1BoxCollider.enabled = false;
                         }
                         else
                         {
                             gmo1SpriteRenderer.enabled = true;
                             gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
                         }
-                        layer++;
+                        layer3++;
                     }
                 }
                 break;
 
             case C_Enums.topItems.bar4:
-                var temp2 = gmo.transform.GetChild(0);
-                int temp_rows2 = temp2.childCount;
-                int temp_columns2 = temp2.GetChild(0).childCount;
+                var shelf4 = gmo.transform.GetChild(0);
+                int rows4 = shelf4.childCount;
+                int columns4 = shelf4.GetChild(0).childCount;
 
                 // Bar type 4 fills rows from the last to the first, and its sorting order falls
                 // per column, starting at -13.
-                for (int i = temp_rows2 - 1; i > -1; i--)
+                for (int i = rows4 - 1; i > -1; i--)
                 {
-                    int layer1 = -13;
-                    string nameOfSprite1 = ml_Top4Half[Random.Range(0, ml_Top4Half.Count)].name;
-                    string[] res2 = f_Parse(nameOfSprite1);
+                    int layer = -13;
+                    string nameOfSprite = ml_Top4Half[Random.Range(0, ml_Top4Half.Count)].name;
+                    string[] res = f_Parse(nameOfSprite);
 
-                    int body_part;
-                    body_part = int.Parse(res2[2]);
+                    int body_part = int.Parse(res[2]);
 
                     switch (body_part)
                     {
@@ -1770,50 +1766,50 @@ public class C_Scene3Controll : MonoBehaviour
                             break;
                     }
                     yield return null;
-                    float temp_tempTime2 = Random.Range(0f, 1f);
-                    if (count_instance > 15 && temp_tempTime2 < mv_frequency_need_items)
+                    float roll = Random.Range(0f, 1f);
+                    if (count_instance > 15 && roll < mv_frequency_need_items)
                     {
                         for (int l = 0; l < ml_Top4Items.Count; l++)
                         {
                             if (int.Parse(f_Parse(ml_Top4Items[l].name)[0]) == mv_need_suit)
                             {
-                                nameOfSprite1 = ml_Top4Items[l].name;
+                                nameOfSprite = ml_Top4Items[l].name;
                             }
                         }
                     }
                     else
                     {
-                        nameOfSprite1 = ml_Top4Half[Random.Range(0, ml_Top4Half.Count)].name;
+                        nameOfSprite = ml_Top4Half[Random.Range(0, ml_Top4Half.Count)].name;
                     }
 
-                    for (int j = 0; j < temp_columns2; j++)
+                    for (int j = 0; j < columns4; j++)
                     {
                         yield return null;
-                        Transform temp11 = gmo.transform.GetChild(0).GetChild(i).transform.GetChild(j).transform.GetChild(0);
+                        Transform temp = gmo.transform.GetChild(0).GetChild(i).transform.GetChild(j).transform.GetChild(0);
                         //если ячейка занята
-                        if (temp11.childCount > 0)
+                        if (temp.childCount > 0)
                         {
                             //берём вещь из ячейки
-                            temp11 = temp11.GetChild(0);
+                            temp = temp.GetChild(0);
                             //если это гиря
-                            if (temp11.tag.Equals("girya"))
+                            if (temp.tag.Equals("girya"))
                             {
 
-                                temp11.GetComponent<C_Girya>().isBusy = false;
-                                temp11.GetComponent<SpriteRenderer>().sortingOrder = -15;
-                                temp11.transform.parent = poolGirya.transform;
+                                temp.GetComponent<C_Girya>().isBusy = false;
+                                temp.GetComponent<SpriteRenderer>().sortingOrder = -15;
+                                temp.transform.parent = poolGirya.transform;
                             }
                             //иначе если это вещь
                             else
                             {
-                                var tempC_StoreItem = temp11.GetComponent<C_StoreItem>();
-                                tempC_StoreItem.isBusy = false;
-                                tempC_StoreItem.need = false;
-                                temp11.transform.GetChild(0).GetComponent<Animator>().enabled = false;
-                                temp11.transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Vector4(0, 0, 0, 0.5f);
-                                Destroy(temp11.GetComponent<BoxCollider>());
-                                temp11.GetComponent<SpriteRenderer>().sortingOrder = -15;
-                                temp11.transform.parent = poolContainer.transform;
+                                var tempItem = temp.GetComponent<C_StoreItem>();
+                                tempItem.isBusy = false;
+                                tempItem.need = false;
+                                temp.transform.GetChild(0).GetComponent<Animator>().enabled = false;
+                                temp.transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Vector4(0, 0, 0, 0.5f);
+                                Destroy(temp.GetComponent<BoxCollider>());
+                                temp.GetComponent<SpriteRenderer>().sortingOrder = -15;
+                                temp.transform.parent = poolContainer.transform;
                             }
                         }
 
@@ -1824,22 +1820,22 @@ public class C_Scene3Controll : MonoBehaviour
                         }
                         var gmo1 = poolContainer.transform.GetChild(index).gameObject;
                         poolContainer.transform.GetChild(index).GetComponent<C_StoreItem>().isBusy = true;
-                        f_FillItemTop(gmo1, nameOfSprite1);
+                        f_FillItemTop(gmo1, nameOfSprite);
                         gmo1.transform.localScale = Vector3.one;
                         var gmo1SpriteRenderer = gmo1.GetComponent<SpriteRenderer>();
-                        gmo1SpriteRenderer.sprite = f_FindSprite(nameOfSprite1);
-                        gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = f_FindSprite(nameOfSprite1);
+                        gmo1SpriteRenderer.sprite = f_FindSprite(nameOfSprite);
+                        gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = f_FindSprite(nameOfSprite);
 
-                        gmo1SpriteRenderer.sortingOrder = layer1;
+                        gmo1SpriteRenderer.sortingOrder = layer;
                         var gmo1BoxCollider = gmo1.AddComponent<BoxCollider>();
                         gmo1BoxCollider.size = new Vector3(gmo1BoxCollider.size.x, gmo1BoxCollider.size.y, 10);
 
                         ml_InstanceObject.Add(gmo1);
 
-                        temp11 = gmo.transform.GetChild(0).GetChild(i).transform.GetChild(j).transform.GetChild(0);
+                        temp = gmo.transform.GetChild(0).GetChild(i).transform.GetChild(j).transform.GetChild(0);
 
-                        gmo1.transform.position = temp11.position;
-                        gmo1.transform.parent = temp11;
+                        gmo1.transform.position = temp.position;
+                        gmo1.transform.parent = temp;
                         if (isAll)
                         {
                             gmo1SpriteRenderer.enabled = false;
@@ -1851,24 +1847,23 @@ public class C_Scene3Controll : MonoBehaviour
                             gmo1SpriteRenderer.enabled = true;
                             gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
                         }
-                        layer1--;
+                        layer--;
                     }
                 }
                 break;
 
             case C_Enums.topItems.bar5:
-                var temp30 = gmo.transform.GetChild(0);
-                int temp_rows30 = temp30.childCount;
-                int temp_columns30 = temp30.GetChild(0).childCount;
+                var shelf5 = gmo.transform.GetChild(0);
+                int rows5 = shelf5.childCount;
+                int columns5 = shelf5.GetChild(0).childCount;
 
-                for (int i = 0; i < temp_rows30; i++)
+                for (int i = 0; i < rows5; i++)
                 {
-                    int layer1 = -15;
-                    string nameOfSprite1 = ml_Top5Half[Random.Range(0, ml_Top5Half.Count)].name;
+                    int layer = -15;
+                    string nameOfSprite = ml_Top5Half[Random.Range(0, ml_Top5Half.Count)].name;
                     yield return null;
-                    string[] res2 = f_Parse(nameOfSprite1);
-                    int body_part;
-                    body_part = int.Parse(res2[2]);
+                    string[] res = f_Parse(nameOfSprite);
+                    int body_part = int.Parse(res[2]);
 
                     switch (body_part)
                     {
@@ -1897,51 +1892,51 @@ public class C_Scene3Controll : MonoBehaviour
                             }
                             break;
                     }
-                    float tempTime50 = Random.Range(0f, 1f);
-                    if (count_instance > 15 && tempTime50 < mv_frequency_need_items)
+                    float roll = Random.Range(0f, 1f);
+                    if (count_instance > 15 && roll < mv_frequency_need_items)
                     {
                         for (int l = 0; l < ml_Top5Items.Count; l++)
                         {
                             if (int.Parse(f_Parse(ml_Top5Items[l].name)[0]) == mv_need_suit)
                             {
-                                nameOfSprite1 = ml_Top5Items[l].name;
+                                nameOfSprite = ml_Top5Items[l].name;
                             }
                         }
                     }
                     else
                     {
-                        nameOfSprite1 = ml_Top5Half[Random.Range(0, ml_Top5Half.Count)].name;
+                        nameOfSprite = ml_Top5Half[Random.Range(0, ml_Top5Half.Count)].name;
                     }
 
-                    for (int j = 0; j < temp_columns30; j++)
+                    for (int j = 0; j < columns5; j++)
                     {
                         yield return null;
-                        Transform temp11 = gmo.transform.GetChild(0).GetChild(i).transform.GetChild(j);
+                        Transform temp = gmo.transform.GetChild(0).GetChild(i).transform.GetChild(j);
                         //если ячейка занята
-                        if (temp11.childCount > 0)
+                        if (temp.childCount > 0)
                         {
                             //берём вещь из ячейки
-                            temp11 = temp11.GetChild(0);
+                            temp = temp.GetChild(0);
                             //если это гиря
-                            if (temp11.tag.Equals("girya"))
+                            if (temp.tag.Equals("girya"))
                             {
 
-                                temp11.GetComponent<C_Girya>().isBusy = false;
-                                temp11.GetComponent<SpriteRenderer>().sortingOrder = -15;
-                                temp11.transform.parent = poolGirya.transform;
+                                temp.GetComponent<C_Girya>().isBusy = false;
+                                temp.GetComponent<SpriteRenderer>().sortingOrder = -15;
+                                temp.transform.parent = poolGirya.transform;
                             }
                             //иначе если это вещь
                             else
                             {
-                                var tempC_StoreItem = temp11.GetComponent<C_StoreItem>();
-                                tempC_StoreItem.isBusy = false;
-                                tempC_StoreItem.need = false;
-                                temp11.transform.GetChild(0).GetComponent<Animator>().enabled = false;
-                                temp11.transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Vector4(0, 0, 0, 0.5f);
-                                Destroy(temp11.GetComponent<BoxCollider>());
-                                temp11.GetComponent<SpriteRenderer>().sortingOrder = -15;
-                                temp11.transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = -15;
-                                temp11.transform.parent = poolContainer.transform;
+                                var tempItem = temp.GetComponent<C_StoreItem>();
+                                tempItem.isBusy = false;
+                                tempItem.need = false;
+                                temp.transform.GetChild(0).GetComponent<Animator>().enabled = false;
+                                temp.transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Vector4(0, 0, 0, 0.5f);
+                                Destroy(temp.GetComponent<BoxCollider>());
+                                temp.GetComponent<SpriteRenderer>().sortingOrder = -15;
+                                temp.transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = -15;
+                                temp.transform.parent = poolContainer.transform;
                             }
                         }
 
@@ -1952,21 +1947,21 @@ public class C_Scene3Controll : MonoBehaviour
                         }
                         var gmo1 = poolContainer.transform.GetChild(index).gameObject;
                         poolContainer.transform.GetChild(index).GetComponent<C_StoreItem>().isBusy = true;
-                        f_FillItemTop(gmo1, nameOfSprite1);
+                        f_FillItemTop(gmo1, nameOfSprite);
                         gmo1.transform.localScale = Vector3.one;
                         var gmo1SpriteRenderer = gmo1.GetComponent<SpriteRenderer>();
-                        gmo1SpriteRenderer.sprite = f_FindSprite(nameOfSprite1);
-                        gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = f_FindSprite(nameOfSprite1);
-                        gmo1SpriteRenderer.sortingOrder = layer1;
+                        gmo1SpriteRenderer.sprite = f_FindSprite(nameOfSprite);
+                        gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = f_FindSprite(nameOfSprite);
+                        gmo1SpriteRenderer.sortingOrder = layer;
                         var gmo1BoxCollider = gmo1.AddComponent<BoxCollider>();
                         gmo1BoxCollider.size = new Vector3(gmo1BoxCollider.size.x, gmo1BoxCollider.size.y, 10);
 
                         ml_InstanceObject.Add(gmo1);
 
-                        temp11 = gmo.transform.GetChild(0).GetChild(i).transform.GetChild(j);
+                        temp = gmo.transform.GetChild(0).GetChild(i).transform.GetChild(j);
 
-                        gmo1.transform.position = temp11.position;
-                        gmo1.transform.parent = temp11;
+                        gmo1.transform.position = temp.position;
+                        gmo1.transform.parent = temp;
                         if (isAll)
                         {
                             gmo1SpriteRenderer.enabled = false;
@@ -1978,7 +1973,7 @@ public class C_Scene3Controll : MonoBehaviour
                             gmo1SpriteRenderer.enabled = true;
                             gmo1.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
                         }
-                        layer1 += 1;
+                        layer += 1;
                     }
                 }
                 break;
